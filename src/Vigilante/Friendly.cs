@@ -1,0 +1,11 @@
+using Microsoft.Xna.Framework;
+
+namespace Vigilante
+{
+    public class Friendly : Character
+    {
+        public Friendly()
+        {
+        }
+    }
+}
