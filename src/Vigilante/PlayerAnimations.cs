@@ -34,7 +34,7 @@ namespace Vigilante
                 new Vector2(360, 60), Color.White, 30), new Box(20, 25, position), false, new Vector2(4, 17));
 
             animations.add("standjump", new Engine.SpriteSheet(Game1.CM, "Animations/StandJump", position, new Vector2(60),
-                new Vector2(360, 180), Color.White, 10), new Box(20, 60, position));
+                new Vector2(360, 180), Color.White, 10), new Box(20, 60, position), false);
 
             animations.add("climb", new Engine.SpriteSheet(Game1.CM, "Animations/Climb", position, new Vector2(60),
                 new Vector2(360, 240), Color.White, 100), new Box(10, 60, position));

@@ -4,6 +4,9 @@ namespace Vigilante
     using Microsoft.Xna.Framework;
     using Microsoft.Xna.Framework.Graphics;
 
+    /// <summary>
+    /// draws a polygon shape with the number of vertices you send in
+    /// </summary>
     public class Polygon
     {
 
