@@ -228,7 +228,10 @@ namespace Vigilante.Tests
         {
             g.NewGame();
             g.Arm();
+            // A full magazine is not changed, so the gun still fires at once
+            g.Press(Keys.R);
             g.Click(1, P.Position + new Vector2(0, -200));
+            Assert.Equal(17, P.activeAmmo);
             g.Step(25);
             g.Press(Keys.R);
             g.Step(90);
