@@ -158,12 +158,7 @@ namespace Vigilante.Tests
         {
             Hold(Keys.D);
             Until(() => P.X > 880, 200);
-            Hold();
-            Step(5);
-            Press(Keys.Space);
-            Until(() => P.Hanging, 30);
-            Press(Keys.W);
-            Until(() => P.Standing, 300);
+            HangAndClimb();
         }
 
         /// <summary>
@@ -181,12 +176,20 @@ namespace Vigilante.Tests
         }
 
         /// <summary>
-        /// Up the step to the left of the player: walk to it, jump, hang and climb
+        /// Up the step to the left of the player
         /// </summary>
         public void ClimbLeft()
         {
             Hold(Keys.A);
             Step(15);
+            HangAndClimb();
+        }
+
+        /// <summary>
+        /// Stops at the wall, jumps to hang from the ledge on it and climbs on top
+        /// </summary>
+        void HangAndClimb()
+        {
             Hold();
             Step(5);
             Press(Keys.Space);
