@@ -84,8 +84,8 @@ namespace Vigilante
 
                 //If there is a small or nonexistent gap, the two shapes
                 //have a collision
-                if (Magnitude(p1.max) > Magnitude(p2.min) &&
-                    Magnitude(p1.min) < Magnitude(p2.max))
+                if (Vector2.Dot(p1.max, normal) > Vector2.Dot(p2.min, normal) &&
+                    Vector2.Dot(p1.min, normal) < Vector2.Dot(p2.max, normal))
                 { }
                 else
                     return false;
@@ -125,8 +125,8 @@ namespace Vigilante
 
                 //If there is a small or nonexistent gap, the two shapes
                 //have a collision
-                if (Magnitude(p1.max) > Magnitude(p2.min) &&
-                    Magnitude(p1.min) < Magnitude(p2.max))
+                if (Vector2.Dot(p1.max, normal) > Vector2.Dot(p2.min, normal) &&
+                    Vector2.Dot(p1.min, normal) < Vector2.Dot(p2.max, normal))
                 { }
                 else
                     return false;
@@ -134,16 +134,16 @@ namespace Vigilante
                 //find collision vector
                 Vector2 min = Vector2.Zero;
 
-                if (Magnitude(p1.max) > Magnitude(p2.min))
+                if (Vector2.Dot(p1.max, normal) > Vector2.Dot(p2.min, normal))
                 {
-                    if (Magnitude(p1.min) < Magnitude(p2.min))
+                    if (Vector2.Dot(p1.min, normal) < Vector2.Dot(p2.min, normal))
                     {
                         min = p1.max - p2.min;
                         //Negate vector for second shape for standardization
                         ResolveVectors.Add(negate ? 
                            Vector2.Negate(min) : min);
                     }
-                    else if (Magnitude(p1.max) > Magnitude(p2.max))
+                    else if (Vector2.Dot(p1.max, normal) > Vector2.Dot(p2.max, normal))
                     {
                         min = p1.min - p2.max;
                         ResolveVectors.Add(negate ?
@@ -176,11 +176,11 @@ namespace Vigilante
                 }
                 else
                 {
-                    if (Magnitude(d) > Magnitude(max))
+                    if (Vector2.Dot(d, axis) > Vector2.Dot(max, axis))
                     {
                         max = d;
                     }
-                    if (Magnitude(d) < Magnitude(min))
+                    if (Vector2.Dot(d, axis) < Vector2.Dot(min, axis))
                     {
                         min = d;
                     }
@@ -190,7 +190,7 @@ namespace Vigilante
             //Make sure Min and Max are not swapped
             Vector2 temp;
 
-            if (Magnitude(max) < Magnitude(min))
+            if (Vector2.Dot(max, axis) < Vector2.Dot(min, axis))
             {
                 temp = min;
                 min = max;

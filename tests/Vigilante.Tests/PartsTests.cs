@@ -46,6 +46,11 @@ namespace Vigilante.Tests
             Assert.False(SATCollision.isCollision(b, far));
             Assert.Equal(Vector2.Zero, SATCollision.resolution(b, far));
 
+            // As far from the origin on either side of it
+            Box west = new Box(20, 20, new Vector2(-100, 50)), east = new Box(20, 20, new Vector2(100, 50));
+            Assert.False(SATCollision.isCollision(west, east));
+            Assert.Equal(Vector2.Zero, SATCollision.resolution(west, east));
+
             Polygon pentagon = new Polygon(5, new Vector2(100, 100), new Vector2(20, 20));
             Assert.True(SATCollision.isCollision(pentagon, new Box(4, 4, new Vector2(100, 100))));
             Assert.False(SATCollision.isCollision(pentagon, new Box(4, 4, new Vector2(100, 125))));
@@ -76,6 +81,8 @@ namespace Vigilante.Tests
             Assert.True(SATCollision.isCollision(diamond, new Box(4, 4, new Vector2(300, 84))));
             Assert.False(SATCollision.isCollision(diamond, new Box(4, 4, new Vector2(284, 84))));
             Assert.False(SATCollision.isCollision(diamond, new Box(4, 4, new Vector2(316, 116))));
+            // Its edges cross the line y = x through the origin
+            Assert.True(SATCollision.isCollision(new Diamond(new Vector2(40, 40), new Vector2(100, 100)), new Box(4, 4, new Vector2(100, 100))));
         }
 
         [Fact]
