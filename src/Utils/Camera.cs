@@ -110,8 +110,8 @@ namespace Utils
         // For polygons
         public bool canSee(Vigilante.Polygon target)
         {
-            return (target.min.X >= position.X && target.max.X <= (position.X + viewPort.Width)) &&
-                   (target.min.Y >= position.Y && target.max.Y <= (position.Y + viewPort.Height)); 
+            return (target.max.X >= position.X && target.min.X <= (position.X + viewPort.Width)) &&
+                   (target.max.Y >= position.Y && target.min.Y <= (position.Y + viewPort.Height)); 
         }
     }
 }

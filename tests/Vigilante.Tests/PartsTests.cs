@@ -249,7 +249,8 @@ namespace Vigilante.Tests
             Assert.True(camera.canSee(seen));
             Assert.False(camera.canSee(unseen));
             Assert.True(camera.canSee(new Box(20, 20, new Vector2(1020, 400))));
-            Assert.False(camera.canSee(new Box(20, 20, new Vector2(1035, 400))));
+            Assert.True(camera.canSee(new Box(20, 20, new Vector2(1035, 400))));   // partly on screen
+            Assert.False(camera.canSee(new Box(20, 20, new Vector2(1055, 400))));
         }
 
         [Fact]
