@@ -91,6 +91,8 @@ namespace Utils
             // position by (0.5f, 0.5f).
             return Matrix.CreateTranslation(new Vector3(-Position * parallax, 0f)) *
                 Matrix.CreateTranslation(new Vector3(-Origin, 0f)) *
+                Matrix.CreateRotationZ(Rotation) *
+                Matrix.CreateScale(Zoom, Zoom, 1f) *
                 Matrix.CreateTranslation(new Vector3(Origin, 0f));
         }
 
