@@ -24,6 +24,7 @@ namespace Vigilante
                     img = new BaseSprite(Game1.CM, "Images/Crate", pos, new Vector2(44, 43));
                     break;
                 case Type.TRASHCAN:
+                    img = new BaseSprite(Game1.CM, "Images/TrashCan", pos, new Vector2(44, 43));
                     break;
                 default:
                     throw new Exception("Invalid Vault Object type: " + type);

@@ -55,6 +55,11 @@ namespace Vigilante.Tests
             g.Step(60);
             Assert.Equal(P.X - 400, PlayState.camera.Position.X);
             Assert.Equal(32, PlayState.camera.Position.Y);
+
+            // A trash can is a vault object too
+            new VaultObject(VaultObject.Type.TRASHCAN, PlayState.camera.Position + new Vector2(600, 300));
+            g.Step();
+            Assert.Equal(new Color(120, 120, 130), g.DrawFrame()[310 * 800 + 610]);
         }
 
         [Fact]
