@@ -65,7 +65,8 @@ namespace Vigilante
             // Transition to crouching state
             if (Input.IsKeyDown(Keys.LeftControl))
             {
-                animations.setCurrent("crouchNoGun", player.facing);
+                if (player.isArmed) animations.setCurrent("crouchGun", player.facing);
+                else animations.setCurrent("crouchNoGun", player.facing);
                 player.currentState = Player.State.CROUCH;
             }
 
@@ -73,6 +74,7 @@ namespace Vigilante
             {
                 if (!player.isArmed) animations.setCurrent("runGun", player.facing);
                 else animations.setCurrent("walk", player.facing);
+                player.isArmed = !player.isArmed;
             }
 
             if (Input.IsNewPress(Keys.Space))

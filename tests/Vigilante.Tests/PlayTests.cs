@@ -98,6 +98,15 @@ namespace Vigilante.Tests
             g.Hold();
             Assert.True(g.Until(() => P.Standing, 30));
             Assert.Equal(50, P.collisionHull.Height);
+
+            // Armed and running, the crouch keeps the gun
+            g.Arm();
+            g.Hold(Keys.D);
+            g.Step(3);
+            g.Hold(Keys.D, Keys.LeftControl);
+            g.Step();
+            Assert.True(P.Crouching);
+            Assert.Equal("crouchGun", P.animations.current.name);
         }
 
         [Fact]
@@ -191,6 +200,13 @@ namespace Vigilante.Tests
             g.Click(3, P.Position + new Vector2(100, 0));
             Assert.True(g.Until(() => !P.isArmed, 60));
             Assert.Equal("stand", P.animations.current.name);
+
+            // While running, the right button draws the gun at once
+            g.Hold(Keys.D);
+            g.Step(3);
+            g.Click(3, P.Position + new Vector2(100, 0));
+            Assert.True(P.isArmed);
+            Assert.StartsWith("runGun", P.animations.current.name);
         }
 
         [Fact]
