@@ -83,12 +83,13 @@ namespace Engine
         }
 
         public SpriteSheet(ContentManager Content, string assetName, Vector2 pos, Vector2 rectStart, Color tint, Vector2 frameSize, Vector2 sheetSize, Vector2 collisionRect, Vector2 collisionOffset, Vector2 origin, int millisecondsPerFrame, float rotation, float scale, int effects, float layerDepth = 0.0f)
-            : base(Content, assetName, pos, frameSize, tint, origin, collisionOffset, collisionRect)
+            : base(Content, assetName, pos, frameSize, tint, origin, collisionOffset, collisionRect, rotation, scale, effects, layerDepth)
         {
             this.sheetSize = sheetSize;
             this.millisecondsPerFrame = millisecondsPerFrame;
             // rectStart gives the column and row of the frame used for the first source rectangle.
             this.rectStart = rectStart;
+            this.currentFrame = rectStart;
             this.timeSinceLastFrame = 0;
             Load();
         }
@@ -176,7 +177,8 @@ namespace Engine
 
                 --currentFrame.X;
                 // Mirrors forward play: stepping left from column 0 moves to the last column of
-                // the row above, and from the top row a looping sheet wraps to the last row.
+                // the row above, and from the top row a looping sheet wraps to the last row, while
+                // any other stays on the first frame.
                 if (currentFrame.X < 0)
                 {
                     currentFrame.X = numFrames.X - 1;
@@ -185,6 +187,8 @@ namespace Engine
                     {
                         if (loop)
                             currentFrame.Y = numFrames.Y - 1;
+                        else
+                            currentFrame = Vector2.Zero;
                     }
                 }
             }

@@ -200,6 +200,17 @@ namespace Vigilante.Tests
             looping.CurrentFrame = new Vector2(0, 1);
             looping.Update(Tick);
             Assert.Equal(new Vector2(5, 0), looping.CurrentFrame);
+
+            // Backward, a sheet that does not loop stops on its first frame
+            once.isBackward = true;
+            once.CurrentFrame = new Vector2(1, 0);
+            once.Update(Tick);
+            once.Update(Tick);
+            Assert.Equal(Vector2.Zero, once.CurrentFrame);
+
+            // Built whole, a sheet draws at the scale it was given
+            SpriteSheet big = new SpriteSheet(Game1.CM, "Animations/StandJump", Vector2.Zero, Vector2.Zero, Color.White, new Vector2(60), new Vector2(360, 180), new Vector2(60), Vector2.Zero, Vector2.Zero, 10, 0f, 2f, 2);
+            Assert.Equal(new Color(40, 90, 230), Render(() => big.Draw(Tick, Game1.spriteBatch))[100 * 200 + 100]);
         }
 
         [Fact]
