@@ -122,7 +122,7 @@ namespace Vigilante
                 }
 
                 //Bullet collision with other characters in the update list
-                for (int i = 0; i < PlayState.UpdateList.Count; i++)
+                for (int i = 0; !hit && i < PlayState.UpdateList.Count; i++)
                 {
                     if (PlayState.UpdateList[i].collisionHull != null)
                     {
