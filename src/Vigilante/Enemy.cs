@@ -149,7 +149,7 @@ namespace Vigilante
                 direction.Y = target.Y + (yNeg ? -random.Next(10, 30) : random.Next(10, 30));
             }
 
-            float pan = (X - (PlayState.camera.Position.X + PlayState.camera.Origin.X)) / ((PlayState.camera.Position.X + Game1.GD.Viewport.Width) / 2);
+            float pan = (X - (PlayState.camera.Position.X + PlayState.camera.Origin.X)) / (Game1.GD.Viewport.Width / 2);
             if (pan > 1) pan = 1;
             if (pan < -1) pan = -1;
 
