@@ -88,8 +88,8 @@ namespace Engine
         }
 
         //Same as previous but vars moved to constructor
-        public BaseSprite(ContentManager Content, string assetName, Vector2 pos, Vector2 frameSize, Color tint, Vector2 origin, Vector2 collistionOffset, Vector2 collisionRect, float rotation, float scale, int effects, float layerDepth)
-            : this(Content, assetName, pos, frameSize, tint, origin, collistionOffset, collisionRect)
+        public BaseSprite(ContentManager Content, string assetName, Vector2 pos, Vector2 frameSize, Color tint, Vector2 origin, Vector2 collisionOffset, Vector2 collisionRect, float rotation, float scale, int effects, float layerDepth)
+            : this(Content, assetName, pos, frameSize, tint, origin, collisionOffset, collisionRect)
         {
             this.rotation = rotation;
             this.scale = scale;
@@ -208,7 +208,7 @@ namespace Engine
         private int fadeIncrement = 2;
         private double fadeDelay = .01;
 
-        public void FadeIn(GameTime gameTime, bool redOnly = true, bool greenOnly = true, bool blueOnly = true)
+        public void FadeIn(GameTime gameTime, bool fadeRed = true, bool fadeGreen = true, bool fadeBlue = true)
         {
 
             // When frames are longer than the delay, the frame rate sets the pace. At 60 updates a
@@ -223,9 +223,9 @@ namespace Engine
                 alphaValue += fadeIncrement;
                 // Each flag chooses whether that colour channel moves along with alpha; a false
                 // flag leaves the channel at its current counter value.
-                if (redOnly) { red += fadeIncrement; }
-                if (greenOnly) { green += fadeIncrement; }
-                if (blueOnly) { blue += fadeIncrement; }
+                if (fadeRed) { red += fadeIncrement; }
+                if (fadeGreen) { green += fadeIncrement; }
+                if (fadeBlue) { blue += fadeIncrement; }
 
                 // Tint is built before the cap below, so on the step that crosses 255 the counters
                 // are clamped only after the colour is made, for example 254 + 2 = 256.
@@ -234,13 +234,13 @@ namespace Engine
                 if (alphaValue >= 255)
                 {
                     alphaValue = 255;
-                    if (redOnly) { red = 255; }
-                    if (greenOnly) { green = 255; }
-                    if (blueOnly) { blue = 255; }
+                    if (fadeRed) { red = 255; }
+                    if (fadeGreen) { green = 255; }
+                    if (fadeBlue) { blue = 255; }
                 }
             }
         }
-        public void FadeOut(GameTime gameTime, bool redOnly = true, bool greenOnly = true, bool blueOnly = true)
+        public void FadeOut(GameTime gameTime, bool fadeRed = true, bool fadeGreen = true, bool fadeBlue = true)
         {
 
             fadeDelay -= gameTime.ElapsedGameTime.TotalSeconds;
@@ -250,9 +250,9 @@ namespace Engine
                 fadeDelay = .02;
 
                 alphaValue -= fadeIncrement;
-                if (redOnly) { red -= fadeIncrement; }
-                if (greenOnly) { green -= fadeIncrement; }
-                if (blueOnly) { blue -= fadeIncrement; }
+                if (fadeRed) { red -= fadeIncrement; }
+                if (fadeGreen) { green -= fadeIncrement; }
+                if (fadeBlue) { blue -= fadeIncrement; }
                 
                 tint = new Color(red, green, blue, alphaValue);
 
@@ -260,9 +260,9 @@ namespace Engine
                 if (alphaValue <= 0)
                 {
                     alphaValue = 0;
-                    if (redOnly) { red = 0; }
-                    if (greenOnly) { green = 0; }
-                    if (blueOnly) { blue = 0; }
+                    if (fadeRed) { red = 0; }
+                    if (fadeGreen) { green = 0; }
+                    if (fadeBlue) { blue = 0; }
                     isActive = false;
                 }
             }
