@@ -18,7 +18,7 @@ namespace Vigilante
 
         Rectangle viewRect;
 
-        int i = 0;
+        int updateCount = 0;
 
         Vector2 direction;
 
@@ -56,9 +56,9 @@ namespace Vigilante
         {
             base.Update(gameTime);
 
-            if (i % 100 == 0)
+            if (updateCount % 100 == 0)
                 Think();
-            i++;
+            updateCount++;
 
             UpdateCollision();
 
@@ -142,8 +142,8 @@ namespace Vigilante
             if (random.NextDouble() <= accuracy) direction = target;
             else
             {
-                bool xNeg = random.Next(0, 2) > 0 ? true : false;
-                bool yNeg = random.Next(0, 2) > 0 ? true : false;
+                bool xNeg = random.Next(0, 2) > 0;
+                bool yNeg = random.Next(0, 2) > 0;
 
                 direction.X = target.X + (xNeg ? -random.Next(10, 30) : random.Next(10, 30));
                 direction.Y = target.Y + (yNeg ? -random.Next(10, 30) : random.Next(10, 30));

@@ -358,7 +358,7 @@ namespace Vigilante
         {
             cursor.Position = Input.mousePos;
             cursor.rotation = cursor.rotation + 0.022f; 
-            float angle = MathHelper.ToDegrees((float)Math.Atan2((double)(Input.mousePos.Y - Position.Y), (double)(Input.mousePos.X - Position.X)));
+            float angle = MathHelper.ToDegrees((float)Math.Atan2(Input.mousePos.Y - Position.Y, Input.mousePos.X - Position.X));
             if (Running)
             {
                 if (angle > -22.5 && angle < 22.5)
@@ -451,7 +451,7 @@ namespace Vigilante
         private void shoot()
         {
             shootSound.Play();
-            Bullet b = new Bullet(Vector2.Normalize(Input.mousePos - this.Position), this);
+            new Bullet(Vector2.Normalize(Input.mousePos - this.Position), this);
             currentMag.ammo--;
         }
 
